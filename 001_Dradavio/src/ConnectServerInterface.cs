@@ -1,3 +1,4 @@
+using System;
 using Dradavio;
 
 namespace Dradavio
@@ -28,6 +29,18 @@ namespace Dradavio
         BadCredentials,     // credentials couldn't be verified with the server
         SocketError,        // a socket error occured
         GeneralError        // shouldn't normally happen, check logs
+    }
+
+    /// <summary>
+    /// The connect server's state, with the reason for a disconnection and the directory's own
+    /// code for a general error.
+    /// </summary>
+    [Serializable]
+    public struct ConnectServerStateInfo
+    {
+        public ConnectServerState state;
+        public ConnectServerError error;
+        public int subError;
     }
 
     /// <summary>

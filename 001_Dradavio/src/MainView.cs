@@ -145,10 +145,12 @@ namespace Dradavio
          }, null, -1, false);
 
 
+         // A normal start is restored once Load has finished, as the restore re-creates the window
+         // (see RestoreFromTaskbar).
          if (shouldForceHideOnLaunch) 
             MinimizeToTaskbar();
          else
-            RestoreFromTaskbar();
+            this.BeginInvoke((VoidZeroArgumentDelegate)(this.RestoreFromTaskbar));
          
          ShowAppropriateMessageOnForm();
 
@@ -348,6 +350,10 @@ namespace Dradavio
 
       void RestoreFromTaskbar()
       {
+				// Changing ShowInTaskbar re-creates the window. Under Mono a window re-created while it
+				// shows never shows the controls that were hidden until then, so it is hidden first.
+				if (!this.ShowInTaskbar)
+					this.Hide();
 				this.ShowInTaskbar = true;
 				this.Show();
 				WindowState = FormWindowState.Normal;
@@ -538,11 +544,12 @@ namespace Dradavio
 
    /// <summary>
    /// The Advanced dialog can toggle VncEnabled, so the scanner is started or stopped again to
-   /// match.
+   /// match, and the panel follows the servers that are now enabled.
    /// </summary>
    void advanced_AdvancedFormClosedEvent()
    {
        ManageVncScanner();
+       ShowAppropriateMessageOnForm();
    }
 
    /// <summary>
