@@ -209,6 +209,9 @@ namespace Dradavio
             {
                 RegistryKey key = GetRootKey().CreateSubKey(SharedConfig.RegSubPath);
                 key.DeleteValue("IpcUri");
+                // Written at once: under Mono a change is otherwise saved only seconds later, after
+                // a stopping service has exited
+                key.Flush();
             }
             catch (ArgumentException)
             {

@@ -38,7 +38,11 @@ namespace Service {
 		}
 
 		protected override void OnStart(string[] args) {
-			RequestAdditionalTime(120_000);
+			try {
+				RequestAdditionalTime(120_000);
+			} catch (NotImplementedException) {
+				// Mono has no service control manager to ask for more time
+			}
 			Logging.Info("Starting service");
 
 			IpcUriPublisher.Unpublish();
@@ -47,10 +51,10 @@ namespace Service {
 
 			var clientProvider = new BinaryClientFormatterSinkProvider();
 			var serverProvider = new BinaryServerFormatterSinkProvider();
-			serverProvider.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
+			serverProvider.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
 			var props = new System.Collections.Hashtable();
 			props["authorizedGroup"] = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null).Translate(typeof(NTAccount)).ToString();
-			props["typeFilterLevel"] = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
+			props["typeFilterLevel"] = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
 			props["portName"] = Guid.NewGuid().ToString();
 
 			var channel = new IpcChannel(props, clientProvider, serverProvider);
