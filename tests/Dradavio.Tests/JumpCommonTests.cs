@@ -69,7 +69,7 @@ namespace Dradavio.Tests
     /// <summary>
     /// These tests write the machine's and the user's registry; they run one after another.
     /// </summary>
-    [Collection("JumpCommon registry")]
+    [Collection("Registry")]
     public class JumpCommonRegistryTests
     {
         const string VncParentPath = @"Software\TightVNC";
