@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using DradavioWrapper;
 
 namespace Dradavio
@@ -16,10 +19,16 @@ namespace Dradavio
         /// </summary>
         public const string DirectoryAddress = "https://vendor.example/";
 
+        /// <summary>
+        /// The computer's server certificate for VNC over TLS, with its key, in the program's folder.
+        /// </summary>
+        public const string CertificateFile = "ServerCertificate.pfx";
+
         public event ConnectServerStateUpdatedDelegate StateUpdated;
 
         ConnectServerStateInfo stateInfo;
         XmppWrapper xmpp;
+        SslTunnel sslTunnel;
         object eventLock = new object();
 
         public Server()
@@ -55,6 +64,9 @@ namespace Dradavio
                     ProxyInfo proxy = config.proxyInfo;
                     if (proxy.type == ProxyType.Auto)
                         proxy = GetAutoProxyInfo();
+
+                    if (config.VncEnabled)
+                        StartSslTunnel(config.VncPort);
 
                     XmppWrapper wrapper = new XmppWrapper();
                     xmpp = wrapper;
@@ -138,6 +150,9 @@ namespace Dradavio
             if (config.VncEnabled)
                 servers.Add(LocalServer(XmppWrapper.XmppServerType.XmppServerVnc, config.VncPort));
 
+            if (sslTunnel != null)
+                servers.Add(LocalServer(XmppWrapper.XmppServerType.XmppServerVncTls, sslTunnel.actualListeningPort));
+
             return servers.ToArray();
         }
 
@@ -148,6 +163,31 @@ namespace Dradavio
             server.addr = "127.0.0.1";
             server.port = port;
             return server;
+        }
+
+        /// <summary>
+        /// Starts the TLS tunnel that VNC-over-TLS viewers reach, forwarding to the VNC server on
+        /// vncPort. Without a loadable certificate there is no VNC over TLS, and that is logged.
+        /// The certificate is looked for beside this assembly where it was installed (CodeBase, as
+        /// Location is a temporary copy when assemblies are shadow-copied).
+        /// </summary>
+        void StartSslTunnel(int vncPort)
+        {
+            string folder = Path.GetDirectoryName(new Uri(typeof(Server).Assembly.CodeBase).LocalPath);
+            string file = Path.Combine(folder, CertificateFile);
+            X509Certificate2 certificate;
+            try
+            {
+                certificate = new X509Certificate2(file, "");
+            }
+            catch (Exception e) when (e is CryptographicException || e is IOException)
+            {
+                Logging.Error("Could not load the server certificate {0}: {1}", file, e.Message);
+                return;
+            }
+
+            sslTunnel = new SslTunnel(vncPort, certificate);
+            sslTunnel.Start();
         }
 
         /// <summary>
@@ -164,6 +204,12 @@ namespace Dradavio
                 wrapper.Stop();
                 wrapper.Dispose();
             }
+
+            SslTunnel tunnel = sslTunnel;
+            sslTunnel = null;
+
+            if (tunnel != null)
+                tunnel.Shutdown();
         }
 
         void Xmpp_OnSignOn(XmppWrapper wrapper)

@@ -83,6 +83,12 @@ namespace Dradavio
             {
                 CloseStreams();
             }
+            catch (AggregateException)
+            {
+                // Mono's SslStream.Read and Write report their errors wrapped in an
+                // AggregateException, such as the stream being closed by the other copy thread.
+                CloseStreams();
+            }
             catch (ObjectDisposedException)
             {
             }
