@@ -132,6 +132,9 @@ namespace Dradavio
 
       private void ConnectUI_Load(object sender, EventArgs e)
       {
+         // Runs once: Mono raises Load again each time the window is re-created and shown
+         this.Load -= ConnectUI_Load;
+
          // Bind the conifig object to the UI
          configBindingSource.DataSource = remoteConfig;
          notifyIcon.Icon = Dradavio.Properties.Resources.IconWorking;
