@@ -235,19 +235,9 @@ namespace Dradavio
             0,
             0,
             0});
-            this.proxyPortNumericUpDown.Minimum = new decimal(new int[] {
-            1,
-            0,
-            0,
-            0});
             this.proxyPortNumericUpDown.Name = "proxyPortNumericUpDown";
             this.proxyPortNumericUpDown.Size = new System.Drawing.Size(66, 20);
             this.proxyPortNumericUpDown.TabIndex = 5;
-            this.proxyPortNumericUpDown.Value = new decimal(new int[] {
-            8080,
-            0,
-            0,
-            0});
             // 
             // proxyUsernameLabel
             // 

@@ -10,10 +10,8 @@ namespace Dradavio
     /// </summary>
     /// <remarks>
     /// The config may be a .NET Remoting proxy to the service process, so there is no data
-    /// binding here. Each property is read once into the controls on load and written back with
-    /// a plain set only when OK is pressed. Cancel leaves the config untouched.
-    /// StartPosition is Manual, so a Location set by the caller is used; MainView sets
-    /// CenterScreen itself when it has no visible window to centre on.
+    /// binding here: the settings are read into the controls on load and written back when OK is
+    /// pressed. Cancel leaves the config untouched.
     /// </remarks>
     public partial class Advanced : Form
     {
@@ -28,28 +26,7 @@ namespace Dradavio
             ProxyType.Auto
         };
 
-        const int MinPort = 1;
-        const int MaxPort = 65535;
-
-        // Shown in the proxy port box when the config holds no usable port
-        const int DefaultHttpProxyPort = 8080;
-        const int DefaultSocks5ProxyPort = 1080;
-
         SharedConfig config;
-
-        // The values as they were read from the config, so that only changed settings are
-        // written back on OK
-        bool loadedVncEnabled;
-        int loadedVncPort;
-        bool loadedRdpEnabled;
-        int loadedRdpPort;
-        bool loadedBonjourEnabled;
-        bool loadedAutoConnectOnStart;
-        ProxyType loadedProxyType;
-        string loadedProxyHost;
-        int loadedProxyPort;
-        string loadedProxyUsername;
-        string loadedProxyPassword;
 
         /// <summary>
         /// Raised when the form has closed, whichever button closed it.
@@ -58,9 +35,6 @@ namespace Dradavio
 
         public Advanced(SharedConfig config)
         {
-            if (config == null)
-                throw new ArgumentNullException("config");
-
             InitializeComponent();
 
             this.config = config;
@@ -68,7 +42,19 @@ namespace Dradavio
 
         private void Advanced_Load(object sender, EventArgs e)
         {
-            LoadSettings();
+            vncEnabledCheckBox.Checked = config.VncEnabled;
+            vncPortNumericUpDown.Value = PortInBox(vncPortNumericUpDown, config.VncPort);
+            rdpEnabledCheckBox.Checked = config.RdpEnabled;
+            rdpPortNumericUpDown.Value = PortInBox(rdpPortNumericUpDown, config.RdpPort);
+            bonjourEnabledCheckBox.Checked = config.BonjourEnabled;
+            autoConnectCheckBox.Checked = config.AutoConnectOnStart;
+
+            proxyTypeComboBox.SelectedIndex = Array.IndexOf(proxyTypeOrder, config.proxyInfo_type);
+            proxyHostTextBox.Text = config.proxyInfo_host;
+            proxyPortNumericUpDown.Value = PortInBox(proxyPortNumericUpDown, config.proxyInfo_port);
+            proxyUsernameTextBox.Text = config.proxyInfo_username;
+            proxyPasswordTextBox.Text = config.proxyInfo_password;
+
             UpdateControlStates();
         }
 
@@ -80,7 +66,23 @@ namespace Dradavio
 
         private void okButton_Click(object sender, EventArgs e)
         {
-            SaveSettings();
+            config.VncEnabled = vncEnabledCheckBox.Checked;
+            config.VncPort = (int)vncPortNumericUpDown.Value;
+            config.RdpEnabled = rdpEnabledCheckBox.Checked;
+            // Until a port is stored, RdpPort follows the system's own RDP port
+            if ((int)rdpPortNumericUpDown.Value != config.RdpPort)
+                config.RdpPort = (int)rdpPortNumericUpDown.Value;
+            config.BonjourEnabled = bonjourEnabledCheckBox.Checked;
+            config.AutoConnectOnStart = autoConnectCheckBox.Checked;
+
+            if (proxyTypeComboBox.SelectedIndex >= 0)
+                config.proxyInfo_type = proxyTypeOrder[proxyTypeComboBox.SelectedIndex];
+            config.proxyInfo_host = proxyHostTextBox.Text.Trim();
+            config.proxyInfo_port = (int)proxyPortNumericUpDown.Value;
+            config.proxyInfo_username = proxyUsernameTextBox.Text;
+            config.proxyInfo_password = proxyPasswordTextBox.Text;
+
+            config.Save();
 
             DialogResult = DialogResult.OK;
             Close();
@@ -104,109 +106,7 @@ namespace Dradavio
 
         private void proxyTypeComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // A proxy port of 0 means none was ever set, so offer the usual port of the chosen
-            // type, unless one has been typed in already
-            decimal shownPort = proxyPortNumericUpDown.Value;
-
-            if ((loadedProxyPort < MinPort || loadedProxyPort > MaxPort) &&
-                (shownPort == DefaultHttpProxyPort || shownPort == DefaultSocks5ProxyPort))
-            {
-                ProxyType type = SelectedProxyType();
-
-                if (type == ProxyType.Http)
-                    proxyPortNumericUpDown.Value = DefaultHttpProxyPort;
-                else if (type == ProxyType.Socks5)
-                    proxyPortNumericUpDown.Value = DefaultSocks5ProxyPort;
-            }
-
             UpdateControlStates();
-        }
-
-        /// <summary>
-        /// Reads each setting from the config once and puts it into its control.
-        /// </summary>
-        void LoadSettings()
-        {
-            loadedVncEnabled = config.VncEnabled;
-            loadedVncPort = config.VncPort;
-            loadedRdpEnabled = config.RdpEnabled;
-            loadedRdpPort = config.RdpPort;
-            loadedBonjourEnabled = config.BonjourEnabled;
-            loadedAutoConnectOnStart = config.AutoConnectOnStart;
-            loadedProxyType = config.proxyInfo_type;
-            loadedProxyHost = config.proxyInfo_host ?? "";
-            loadedProxyPort = config.proxyInfo_port;
-            loadedProxyUsername = config.proxyInfo_username ?? "";
-            loadedProxyPassword = config.proxyInfo_password ?? "";
-
-            vncEnabledCheckBox.Checked = loadedVncEnabled;
-            vncPortNumericUpDown.Value = PortOrDefault(loadedVncPort, 5900);
-            rdpEnabledCheckBox.Checked = loadedRdpEnabled;
-            rdpPortNumericUpDown.Value = PortOrDefault(loadedRdpPort, 3389);
-            bonjourEnabledCheckBox.Checked = loadedBonjourEnabled;
-            autoConnectCheckBox.Checked = loadedAutoConnectOnStart;
-
-            // An unknown proxy type leaves the list with no selection, and it is then kept as it is
-            proxyTypeComboBox.SelectedIndex = Array.IndexOf(proxyTypeOrder, loadedProxyType);
-
-            proxyHostTextBox.Text = loadedProxyHost;
-            proxyPortNumericUpDown.Value = PortOrDefault(loadedProxyPort,
-                loadedProxyType == ProxyType.Socks5 ? DefaultSocks5ProxyPort : DefaultHttpProxyPort);
-            proxyUsernameTextBox.Text = loadedProxyUsername;
-            proxyPasswordTextBox.Text = loadedProxyPassword;
-        }
-
-        /// <summary>
-        /// Writes the control values into the config and saves it. Only settings that differ from
-        /// what was loaded are set, so an untouched setting keeps its stored form. This matters for
-        /// RdpPort, which follows the system's own RDP port until a port is stored.
-        /// </summary>
-        void SaveSettings()
-        {
-            if (vncEnabledCheckBox.Checked != loadedVncEnabled)
-                config.VncEnabled = vncEnabledCheckBox.Checked;
-
-            if ((int)vncPortNumericUpDown.Value != loadedVncPort)
-                config.VncPort = (int)vncPortNumericUpDown.Value;
-
-            if (rdpEnabledCheckBox.Checked != loadedRdpEnabled)
-                config.RdpEnabled = rdpEnabledCheckBox.Checked;
-
-            if ((int)rdpPortNumericUpDown.Value != loadedRdpPort)
-                config.RdpPort = (int)rdpPortNumericUpDown.Value;
-
-            if (bonjourEnabledCheckBox.Checked != loadedBonjourEnabled)
-                config.BonjourEnabled = bonjourEnabledCheckBox.Checked;
-
-            if (autoConnectCheckBox.Checked != loadedAutoConnectOnStart)
-                config.AutoConnectOnStart = autoConnectCheckBox.Checked;
-
-            if (proxyTypeComboBox.SelectedIndex >= 0)
-            {
-                ProxyType type = SelectedProxyType();
-
-                if (type != loadedProxyType)
-                    config.proxyInfo_type = type;
-
-                // The server fields are disabled and unused for None and Auto, so they are left
-                // as they were
-                if (ProxyNeedsServer(type))
-                {
-                    if (proxyHostTextBox.Text.Trim() != loadedProxyHost)
-                        config.proxyInfo_host = proxyHostTextBox.Text.Trim();
-
-                    if ((int)proxyPortNumericUpDown.Value != loadedProxyPort)
-                        config.proxyInfo_port = (int)proxyPortNumericUpDown.Value;
-
-                    if (proxyUsernameTextBox.Text != loadedProxyUsername)
-                        config.proxyInfo_username = proxyUsernameTextBox.Text;
-
-                    if (proxyPasswordTextBox.Text != loadedProxyPassword)
-                        config.proxyInfo_password = proxyPasswordTextBox.Text;
-                }
-            }
-
-            config.Save();
         }
 
         /// <summary>
@@ -221,7 +121,9 @@ namespace Dradavio
             rdpPortLabel.Enabled = rdpEnabledCheckBox.Checked;
             rdpPortNumericUpDown.Enabled = rdpEnabledCheckBox.Checked;
 
-            bool proxyServer = proxyTypeComboBox.SelectedIndex >= 0 && ProxyNeedsServer(SelectedProxyType());
+            int type = proxyTypeComboBox.SelectedIndex;
+            bool proxyServer = type >= 0 &&
+                (proxyTypeOrder[type] == ProxyType.Http || proxyTypeOrder[type] == ProxyType.Socks5);
 
             proxyHostLabel.Enabled = proxyServer;
             proxyHostTextBox.Enabled = proxyServer;
@@ -233,25 +135,12 @@ namespace Dradavio
             proxyPasswordTextBox.Enabled = proxyServer;
         }
 
-        ProxyType SelectedProxyType()
-        {
-            return proxyTypeOrder[proxyTypeComboBox.SelectedIndex];
-        }
-
-        static bool ProxyNeedsServer(ProxyType type)
-        {
-            return type == ProxyType.Http || type == ProxyType.Socks5;
-        }
-
         /// <summary>
-        /// Returns the port if it fits a port box (1 to 65535), or the given default if it does not.
+        /// A stored port that the box cannot hold is shown as the nearest one it can.
         /// </summary>
-        static decimal PortOrDefault(int port, int defaultPort)
+        static decimal PortInBox(NumericUpDown box, int port)
         {
-            if (port < MinPort || port > MaxPort)
-                return defaultPort;
-
-            return port;
+            return Math.Min(Math.Max(port, box.Minimum), box.Maximum);
         }
     }
 }
