@@ -90,6 +90,8 @@ namespace Dradavio.Tests
                 config.XmppPassword = "secret";
                 Ui.Get<Button>(view, "ConnectionButton").PerformClick();
                 Ui.PumpUntil(() => tray.Text == "Started");
+                // Shown for real: Mono leaves a control unshown when it stays without a window
+                Assert.True(Ui.Get<Panel>(view, "panelStatus").IsHandleCreated);
                 Assert.True(Ui.Get<Panel>(view, "panelStatus").Visible);
                 Assert.Equal("Started", Ui.Get<Label>(view, "labelConnectionStatus").Text);
                 Assert.Equal("user@example.com", Ui.Get<Label>(view, "labelLoginName").Text);
