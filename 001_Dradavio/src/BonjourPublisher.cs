@@ -14,8 +14,6 @@ namespace Dradavio
 
         public event BonjourPublisherUpdatedDelegate StateUpdated;
 
-        BonjourPublisherState state = BonjourPublisherState.Stopped;
-        BonjourPublisherError error = BonjourPublisherError.None;
         MdnsResponder responder = new MdnsResponder();
         List<string> publishedTypes = new List<string>();
         object eventLock = new object();
@@ -77,10 +75,8 @@ namespace Dradavio
             publishedTypes.Clear();
         }
 
-        void SetState(BonjourPublisherState newState, BonjourPublisherError newError)
+        void SetState(BonjourPublisherState state, BonjourPublisherError error)
         {
-            state = newState;
-            error = newError;
             Logging.Info("mDNS publishing {0} ({1})", state, error);
         }
 

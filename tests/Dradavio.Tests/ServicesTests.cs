@@ -28,16 +28,6 @@ namespace Dradavio.Tests
             return Logging.GetGlobalLog().Skip(from).Any(e => e.message.Contains(text));
         }
 
-        static void WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "condition not met in time");
-                System.Threading.Thread.Sleep(20);
-            }
-        }
-
         [Fact]
         public void ConnectServerReportsASocketErrorWhenTheDirectoryCannotBeReached()
         {
@@ -51,7 +41,7 @@ namespace Dradavio.Tests
                 int updates = 0;
                 server.StateUpdated += () => updates++;
                 server.StartConnect();
-                WaitFor(() => server.GetStateInformation().state == ConnectServerState.Disconnected);
+                Ui.PumpUntil(() => server.GetStateInformation().state == ConnectServerState.Disconnected);
 
                 ConnectServerStateInfo state = server.GetStateInformation();
                 Assert.Equal(ConnectServerError.SocketError, state.error);
@@ -175,14 +165,14 @@ namespace Dradavio.Tests
                 IServerServices host = ServicesHost.GetRemoteServiceHost();
                 Assert.True(RemotingServices.IsTransparentProxy(host));
                 IConnectServer server = host.GetConnectServer();
-                WaitFor(() => server.GetStateInformation().state == ConnectServerState.Connected);
+                Ui.PumpUntil(() => server.GetStateInformation().state == ConnectServerState.Connected);
 
                 int updates = 0;
                 server.StateUpdated += () => updates++;
                 int from = Logging.GetGlobalLog().Length;
                 typeof(ServiceBase).GetMethod("OnPowerEvent", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(service, new object[] { PowerBroadcastStatus.ResumeSuspend });
-                WaitFor(() => server.GetStateInformation().state == ConnectServerState.Connected && updates >= 3);
+                Ui.PumpUntil(() => server.GetStateInformation().state == ConnectServerState.Connected && updates >= 3);
                 Assert.True(Logged(from, "Service resuming from suspend"));
                 Assert.Equal("user@example.com", host.GetConfig().XmppLogin);
                 server.Stop();
