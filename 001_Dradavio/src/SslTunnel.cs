@@ -106,7 +106,7 @@ namespace Dradavio
                     TcpClient client = tcpListener.AcceptTcpClient();
                     // Each client gets its own thread because the TLS handshake and the connect
                     // both block and must not stall further accepts.
-                    new Thread(() => HandleClient(client)).Start();
+                    new Thread(() => HandleClient(client)) { IsBackground = true }.Start();
                 }
             }
             catch (SocketException)
@@ -127,7 +127,9 @@ namespace Dradavio
                     tcpListener.Server.LocalEndPoint).Port;
             Logging.Info("Tls: Initialized");
 
+            // A background thread, so that the process can end while the tunnel still listens
             Thread t1 = new Thread(() => StartListener());
+            t1.IsBackground = true;
             t1.Start();
         }
         public void Shutdown()

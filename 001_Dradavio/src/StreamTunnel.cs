@@ -100,13 +100,14 @@ namespace Dradavio
         /// </summary>
         public void Start()
         {
-            // Two threads are needed because each copy loop blocks in Read. These threads are not
-            // background threads, so an open tunnel keeps the process alive until its streams
-            // close.
+            // Two threads are needed because each copy loop blocks in Read. They are background
+            // threads, so an open tunnel does not keep the process alive once the program exits.
             Thread t1 = new Thread(() => Copy(stream1, stream2));
+            t1.IsBackground = true;
             t1.Start();
 
             Thread t2 = new Thread(() => Copy(stream2, stream1));
+            t2.IsBackground = true;
             t2.Start();
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -120,6 +121,44 @@ namespace Dradavio.Tests
                 Thread.Sleep(100);
             Assert.True(failed(), "no handshake failure logged");
             Assert.False(vnc.Pending());
+        }
+    }
+    /// <summary>
+    /// A program whose Main has returned ends, though the tunnel still listens and a viewer is connected.
+    /// </summary>
+    public class SslTunnelExitTests
+    {
+        const string Script = @"
+using System.Net; using System.Net.Sockets; using System.Net.Security; using System.Security.Cryptography.X509Certificates;
+var vnc = new TcpListener(IPAddress.Loopback, 0); vnc.Start();
+var tunnel = new Dradavio.SslTunnel(((IPEndPoint)vnc.LocalEndpoint).Port, new X509Certificate2(""ServerCertificate.pfx"", """"));
+tunnel.Start();
+var viewer = new SslStream(new TcpClient(""127.0.0.1"", tunnel.actualListeningPort).GetStream(), false, (a, b, c, d) => true);
+viewer.AuthenticateAsClient(""Dradavio"");
+vnc.AcceptTcpClient();
+print(""connected"");
+";
+
+        [Fact]
+        public void TheProcessEndsWhileAViewerIsConnected()
+        {
+            string script = Path.GetTempFileName();
+            File.WriteAllText(script, Script);
+            var start = new ProcessStartInfo("csharp", "-r:Dradavio.exe " + script)
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            using (Process program = Process.Start(start))
+            {
+                bool ended = program.WaitForExit(15000);
+                if (!ended)
+                    program.Kill();
+                File.Delete(script);
+                Assert.Contains("connected", program.StandardOutput.ReadToEnd());
+                Assert.True(ended, "the process still runs");
+            }
         }
     }
 }
