@@ -148,10 +148,10 @@ namespace Dradavio
          }, null, -1, false);
 
 
-         // A normal start is restored once Load has finished, as the restore re-creates the window
-         // (see RestoreFromTaskbar).
+         // Both are done once Load has finished: Mono undoes a Hide during Load when it shows the
+         // form, and the restore re-creates the window (see RestoreFromTaskbar).
          if (shouldForceHideOnLaunch) 
-            MinimizeToTaskbar();
+            this.BeginInvoke((VoidZeroArgumentDelegate)(this.MinimizeToTaskbar));
          else
             this.BeginInvoke((VoidZeroArgumentDelegate)(this.RestoreFromTaskbar));
          

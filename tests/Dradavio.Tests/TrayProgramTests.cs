@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -27,16 +28,22 @@ namespace Dradavio.Tests
                 key.DeleteValue("Jump Desktop", false);
         }
 
-        static void WithMainView(Action<MainView> test)
+        static void WithMainView(bool autorun, Action<MainView> test)
         {
             Ui.Run(() =>
             {
-                MainView view = new MainView(true, false, false);
-                Assert.True(view.ShouldRunThisInstance());
+                MainView view = new MainView(true, false, autorun);
+                // The named single-instance event stays with the process's first window; the
+                // autorun window waits on an event of its own.
+                if (autorun)
+                    typeof(MainView).GetField("singleInstanceEvent", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .SetValue(view, new EventWaitHandle(false, EventResetMode.AutoReset));
+                else
+                    Assert.True(view.ShouldRunThisInstance());
                 try
                 {
                     view.Show();
-                    Ui.PumpUntil(() => view.ShowInTaskbar);
+                    Ui.PumpUntil(() => autorun ? !view.Visible : view.ShowInTaskbar);
                     test(view);
                 }
                 finally
@@ -55,7 +62,7 @@ namespace Dradavio.Tests
         [Fact]
         public void PanelsSignInVncWatchMenuAndSingleInstance()
         {
-            WithMainView(view =>
+            WithMainView(false, view =>
             {
                 SharedConfig config = Ui.Get<SharedConfig>(view, "remoteConfig");
                 NotifyIcon tray = Ui.Get<NotifyIcon>(view, "notifyIcon");
@@ -147,6 +154,22 @@ namespace Dradavio.Tests
                 Assert.False(view.Visible);
                 Assert.False(view.ShouldRunThisInstance());
                 Ui.PumpUntil(() => view.Visible && view.ShowInTaskbar);
+            });
+        }
+
+        /// <summary>
+        /// The autorun start stays hidden in the tray until its icon is double-clicked.
+        /// </summary>
+        [Fact]
+        public void AutorunStartsHiddenUntilTheTrayIconIsDoubleClicked()
+        {
+            WithMainView(true, view =>
+            {
+                Assert.False(view.ShowInTaskbar);
+                Ui.Call(view, "notifyIcon_MouseDoubleClick", null, null);
+                Assert.True(view.Visible && view.ShowInTaskbar);
+                Assert.True(Ui.Get<Panel>(view, "panelConfigNotify").IsHandleCreated);
+                Assert.True(Ui.Get<Panel>(view, "panelConfigNotify").Visible);
             });
         }
     }
