@@ -131,7 +131,7 @@ namespace DradavioWrapper
 
             lock (conn)
             {
-                if (conn.closed || conn.released)
+                if (!Alive(conn))
                 {
                     listener.Stop();
                     return;
@@ -199,7 +199,7 @@ namespace DradavioWrapper
             int handle;
             lock (conn)
             {
-                if (conn.closed || conn.released)
+                if (!Alive(conn))
                 {
                     viewer.Close();
                     local.Close();
@@ -277,7 +277,7 @@ namespace DradavioWrapper
             bool wasOpen;
             lock (conn)
             {
-                wasOpen = !conn.closed && !conn.released;
+                wasOpen = Alive(conn);
                 conn.closed = true;
                 if (conn.listener != null)
                     conn.listener.Stop();
