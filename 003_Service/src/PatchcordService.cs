@@ -90,8 +90,10 @@ namespace Service {
 			if (powerStatus == PowerBroadcastStatus.ResumeSuspend || powerStatus == PowerBroadcastStatus.ResumeCritical)
 			{
 				Logging.Info("Service resuming from suspend");
-				servicesHost.GetConnectServer().Stop();
-				servicesHost.GetConnectServer().StartConnect();
+				if (servicesHost.GetConfig().AutoConnectOnStart) {
+					servicesHost.GetConnectServer().Stop();
+					servicesHost.GetConnectServer().StartConnect();
+				}
 			}
 			return true;
 		}

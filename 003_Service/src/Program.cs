@@ -13,7 +13,7 @@ namespace Service {
 			if (args.Length >= 2 && args[1].ToLower().Contains("fakeservice")) {
 				var service = new PatchcordService();
 				service.RunFakeService();
-				Thread.Sleep(1000000000);
+				Thread.Sleep(Timeout.Infinite);
 			}
 
 
