@@ -96,12 +96,15 @@ namespace Dradavio
 
         protected void SaveOneSetting(string name)
         {
-            RegistryKey key = Registry.CurrentUser.CreateSubKey(RegSubPath);
-            key.SetValue(name, configDict[name]);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegSubPath))
+                key.SetValue(name, configDict[name]);
         }
 
         protected void UpgradeSettings(int from, int to)
         {
+            // From version 3 on, the proxy password is stored protected like the account password
+            if (from < 3 && configDict.ContainsKey("proxy.password"))
+                configDict["proxy.password"] = DataProtection.Protect(configDict["proxy.password"]);
         }
 
         protected void CheckUpgradeSettings()
@@ -115,16 +118,16 @@ namespace Dradavio
                 if (resourceId != null)
                 {
                     // This is version 1 as there's a ResourceId
-                    UpgradeSettings(1, 2);
+                    UpgradeSettings(1, 3);
                 }
             }
-            else if (ver < 2)
+            else if (ver < 3)
             {
-                UpgradeSettings(ver, 2);
+                UpgradeSettings(ver, 3);
             }
 
             // Must be up to date
-            configDict["SettingsVersion"] = 2.ToString();
+            configDict["SettingsVersion"] = 3.ToString();
         }
 
         public SharedConfig()
@@ -138,13 +141,14 @@ namespace Dradavio
             {
                 configDict = new Dictionary<string,string>();
 
-                RegistryKey key = Registry.CurrentUser.CreateSubKey(RegSubPath);
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegSubPath))
+                {
+                    string[] names = key.GetValueNames();
 
-                string[] names = key.GetValueNames();
-                
-                for(int i = 0; i < names.Length; i++)
-                    if (key.GetValueKind(names[i]) == RegistryValueKind.String)
-                        configDict.Add(names[i], (string)key.GetValue(names[i]));
+                    for(int i = 0; i < names.Length; i++)
+                        if (key.GetValueKind(names[i]) == RegistryValueKind.String)
+                            configDict.Add(names[i], (string)key.GetValue(names[i]));
+                }
 
                 CheckUpgradeSettings();
             }
@@ -160,10 +164,9 @@ namespace Dradavio
         {
             lock (this)
             {
-                RegistryKey key = Registry.CurrentUser.CreateSubKey(RegSubPath);
-
-                foreach (string name in configDict.Keys)
-                    key.SetValue(name, configDict[name]);
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegSubPath))
+                    foreach (string name in configDict.Keys)
+                        key.SetValue(name, configDict[name]);
             }
         }
 
@@ -220,10 +223,10 @@ namespace Dradavio
 
         public string proxyInfo_password
         {
-            get { return ConfigStringValue("proxy.password", ""); }
+            get { return DataProtection.Unprotect(ConfigStringValue("proxy.password", "")); }
             set
             {
-                SetConfigValue("proxy.password", value);
+                SetConfigValue("proxy.password", DataProtection.Protect(value));
                 OnPropertyChanged("proxyInfo_password");
             }
         }
@@ -257,11 +260,10 @@ namespace Dradavio
                     if (!configDict.ContainsKey("InternalPort"))
                     {
                         // This is really for portable mode -- use Terminal Services setting if it exists
-                        RegistryKey terminalServicesSettings = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Terminal Server\\WinStations\\RDP-Tcp");
-
-                        if (terminalServicesSettings != null && 
-                            terminalServicesSettings.GetValueKind("PortNumber") == RegistryValueKind.DWord)
-                            return (int)terminalServicesSettings.GetValue("PortNumber");
+                        using (RegistryKey terminalServicesSettings = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Terminal Server\\WinStations\\RDP-Tcp"))
+                            if (terminalServicesSettings != null && 
+                                terminalServicesSettings.GetValueKind("PortNumber") == RegistryValueKind.DWord)
+                                return (int)terminalServicesSettings.GetValue("PortNumber");
 
                         return 3389;
                     }
@@ -282,7 +284,7 @@ namespace Dradavio
             set
             {
                 SetConfigValue("SkipSearch", value.ToString());
-                OnPropertyChanged("SkipSearch");
+                OnPropertyChanged("SkipLocalSearch");
             }
         }
 
@@ -340,7 +342,7 @@ namespace Dradavio
             set
             {
                 SetConfigValue("Password", DataProtection.Protect(value));
-                OnPropertyChanged("Password");
+                OnPropertyChanged("XmppPassword");
             }
         }
 

@@ -137,8 +137,12 @@ namespace Dradavio.Tests
         [Fact]
         public void PasswordIsStoredProtectedAndNeverReadsBackThroughTheUiCopy()
         {
+            // Old settings: a resource id and a proxy password kept in plain text
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(SharedConfig.RegSubPath))
+            {
                 key.SetValue("ResourceId", "old-resource");
+                key.SetValue("proxy.password", "proxy-secret");
+            }
             SharedConfigWithNonReadablePassword uiCopy = (SharedConfigWithNonReadablePassword)ServicesHost.GetLocalServiceHost().GetConfig();
             Assert.Equal("", uiCopy.XmppPassword);
             uiCopy.XmppPassword = "secret";
@@ -146,10 +150,12 @@ namespace Dradavio.Tests
 
             Assert.Equal("BOGUSPASSWORD", uiCopy.XmppPassword);
             Assert.Equal("secret", new SharedConfig().XmppPassword);
+            Assert.Equal("proxy-secret", new SharedConfig().proxyInfo_password);
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(SharedConfig.RegSubPath))
             {
                 Assert.DoesNotContain("secret", (string)key.GetValue("Password"));
-                Assert.Equal("2", (string)key.GetValue("SettingsVersion"));
+                Assert.DoesNotContain("proxy-secret", (string)key.GetValue("proxy.password"));
+                Assert.Equal("3", (string)key.GetValue("SettingsVersion"));
                 Assert.Equal("old-resource", (string)key.GetValue("ResourceId"));
             }
         }

@@ -200,6 +200,7 @@ namespace Dradavio.Tests
                     Ui.Get<CheckBox>(dialog, "bonjourEnabledCheckBox").Checked = false;
                     Ui.Get<ComboBox>(dialog, "proxyTypeComboBox").SelectedIndex = 2;
                     Ui.Get<TextBox>(dialog, "proxyHostTextBox").Text = "proxy.example";
+                    Ui.Get<TextBox>(dialog, "proxyPasswordTextBox").Text = "proxy-secret";
                     Ui.Get<Button>(dialog, button).PerformClick();
                 };
 
@@ -215,6 +216,10 @@ namespace Dradavio.Tests
                 Assert.False(saved.BonjourEnabled);
                 Assert.Equal(ProxyType.Socks5, saved.proxyInfo_type);
                 Assert.Equal("proxy.example", saved.proxyInfo_host);
+                // The proxy password is stored protected, as the account password is
+                Assert.Equal("proxy-secret", saved.proxyInfo_password);
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(SharedConfig.RegSubPath))
+                    Assert.DoesNotContain("proxy-secret", (string)key.GetValue("proxy.password"));
             });
         }
 
