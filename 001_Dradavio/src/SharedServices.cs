@@ -92,7 +92,7 @@ namespace Dradavio
                 // It's probably already been registered
             }
 
-            while (Environment.TickCount < 600000)
+            while ((uint)Environment.TickCount < 600000)
             {
                 System.Threading.Thread.Sleep(100);
                 if (!IpcUriPublisher.IsUriPublished())
@@ -194,8 +194,8 @@ namespace Dradavio
         {
             try
             {
-                RegistryKey key = GetRootKey().CreateSubKey(SharedConfig.RegSubPath);
-                key.SetValue("IpcUri", uri, RegistryValueKind.String);
+                using (RegistryKey key = GetRootKey().CreateSubKey(SharedConfig.RegSubPath))
+                    key.SetValue("IpcUri", uri, RegistryValueKind.String);
             }
             catch (UnauthorizedAccessException)
             {
@@ -207,11 +207,13 @@ namespace Dradavio
         {
             try
             {
-                RegistryKey key = GetRootKey().CreateSubKey(SharedConfig.RegSubPath);
-                key.DeleteValue("IpcUri");
-                // Written at once: under Mono a change is otherwise saved only seconds later, after
-                // a stopping service has exited
-                key.Flush();
+                using (RegistryKey key = GetRootKey().CreateSubKey(SharedConfig.RegSubPath))
+                {
+                    key.DeleteValue("IpcUri");
+                    // Written at once: under Mono a change is otherwise saved only seconds later, after
+                    // a stopping service has exited
+                    key.Flush();
+                }
             }
             catch (ArgumentException)
             {
@@ -224,10 +226,12 @@ namespace Dradavio
 
         public static string GetPublishedUri()
         {
-            RegistryKey key = GetRootKey().OpenSubKey(SharedConfig.RegSubPath);
-            if (key == null)
-                return null;
-            return (string)key.GetValue("IpcUri");
+            using (RegistryKey key = GetRootKey().OpenSubKey(SharedConfig.RegSubPath))
+            {
+                if (key == null)
+                    return null;
+                return (string)key.GetValue("IpcUri");
+            }
         }
 
         public static bool IsUriPublished()
