@@ -34,81 +34,88 @@ namespace Dradavio
 			// Lookups run off the UI thread, so every control update goes through BeginInvoke.
 			new Thread(() =>
 			{
-				BeginInvoke(
-					(MethodInvoker)(() =>
-					{
-						textComputerName.Text = Environment.MachineName;
-					}
-					)
-				);
-
-				// get IP info
-				string ipStr = "Unknown";
 				try
 				{
-					IPAddress[] IPList = Dns.GetHostEntry(Dns.GetHostName()).AddressList;
-					// "Unknown" stays only when the lookup throws a SocketException. With no IPv4
-					// address the field is left empty.
-					ipStr = "";
-					// sort and display IP addresses (display 192.168's and 10's first since they are more likely to be local ip address than 169's)
-					Array.Sort(IPList, delegate(IPAddress ip1, IPAddress ip2) {
-						if (ip1.ToString() == ip2.ToString()) return 0;
-						byte[] ip1Addr = ip1.GetAddressBytes();
-						byte[] ip2Addr = ip2.GetAddressBytes();
-						if (ip1Addr.Length > 1 && ip2Addr.Length > 1)
+					BeginInvoke(
+						(MethodInvoker)(() =>
 						{
-							if (ip1Addr[0] == 192) return -1;
-							if (ip1Addr[0] == 10) return -1;
-							if (ip2Addr[0] == 192) return 1;
-							if (ip2Addr[0] == 10) return 1;
+							textComputerName.Text = Environment.MachineName;
 						}
-						return 0;
-					});
-					foreach (IPAddress ip in IPList)
+						)
+					);
+
+					// get IP info
+					string ipStr = "Unknown";
+					try
 					{
-						// Only IPv4 addresses are shown, one per line in the multiline box.
-						if (ip.AddressFamily == AddressFamily.InterNetwork)
+						IPAddress[] IPList = Dns.GetHostEntry(Dns.GetHostName()).AddressList;
+						// "Unknown" stays only when the lookup throws a SocketException. With no IPv4
+						// address the field is left empty.
+						ipStr = "";
+						// sort and display IP addresses (display 192.168's and 10's first since they are more likely to be local ip address than 169's)
+						Array.Sort(IPList, delegate(IPAddress ip1, IPAddress ip2) {
+							if (ip1.ToString() == ip2.ToString()) return 0;
+							byte[] ip1Addr = ip1.GetAddressBytes();
+							byte[] ip2Addr = ip2.GetAddressBytes();
+							if (ip1Addr.Length > 1 && ip2Addr.Length > 1)
+							{
+								if (ip1Addr[0] == 192) return -1;
+								if (ip1Addr[0] == 10) return -1;
+								if (ip2Addr[0] == 192) return 1;
+								if (ip2Addr[0] == 10) return 1;
+							}
+							return 0;
+						});
+						foreach (IPAddress ip in IPList)
 						{
-							if (ipStr.Length > 0) ipStr += "\n";
-							ipStr += ip.ToString();
+							// Only IPv4 addresses are shown, one per line in the multiline box.
+							if (ip.AddressFamily == AddressFamily.InterNetwork)
+							{
+								if (ipStr.Length > 0) ipStr += "\r\n";
+								ipStr += ip.ToString();
+							}
 						}
 					}
+					catch (SocketException) { }
+					BeginInvoke(
+						(MethodInvoker)(() =>
+						{
+							textIPAddress.Text = ipStr;
+							Size s = TextRenderer.MeasureText(ipStr, textIPAddress.Font);
+							// The window grows by the gap between the measured text height and the
+							// box's current height, so this must run before the next line resizes the
+							// box. For example, a 20-pixel box holding text measured at 45 pixels
+							// grows the window by 25. The bottom-anchored fields and button then move
+							// down with it.
+							Size = new Size(Size.Width, Size.Height + (s.Height - textIPAddress.Size.Height));
+							textIPAddress.Size = new Size(textIPAddress.Size.Width, s.Height);
+						}
+						)
+					);
+
+					// get user info
+					String account = JumpCommon.UserAccounts.CurrentUserFullAccountName();
+					BeginInvoke(
+						(MethodInvoker)(() =>
+						{
+							textUserAccount.Text = account;
+						}
+						)
+					);
+
+					// get version info
+					BeginInvoke(
+						(MethodInvoker)(() =>
+						{
+							textVersion.Text = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+						}
+						)
+					);
 				}
-				catch (SocketException) { }
-				BeginInvoke(
-					(MethodInvoker)(() =>
-					{
-						textIPAddress.Text = ipStr;
-						Size s = TextRenderer.MeasureText(ipStr, textIPAddress.Font);
-						// The window grows by the gap between the measured text height and the
-						// box's current height, so this must run before the next line resizes the
-						// box. For example, a 20-pixel box holding text measured at 45 pixels
-						// grows the window by 25. The bottom-anchored fields and button then move
-						// down with it.
-						Size = new Size(Size.Width, Size.Height + (s.Height - textIPAddress.Size.Height));
-						textIPAddress.Size = new Size(textIPAddress.Size.Width, s.Height);
-					}
-					)
-				);
-
-				// get user info
-				String account = JumpCommon.UserAccounts.CurrentUserFullAccountName();
-				BeginInvoke(
-					(MethodInvoker)(() =>
-					{
-						textUserAccount.Text = account;
-					}
-					)
-				);
-
-				// get version info
-				BeginInvoke(
-					(MethodInvoker)(() =>
-					{
-						textVersion.Text = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-					}
-					)
-				);
+				catch (InvalidOperationException)
+				{
+					// The box was closed before the lookups finished, so there is nothing to fill in
+				}
 			}).Start();
 		}
 		

@@ -251,7 +251,7 @@ namespace Dradavio
          HideStatusMessages();
          panelVNCProblem.Visible = false;
 
-         if ((remoteConfig.XmppLogin != null) || (remoteConfig.XmppLogin != "")) {
+         if ((remoteConfig.XmppLogin != null) && (remoteConfig.XmppLogin != "")) {
             labelLoginName.Text = remoteConfig.XmppLogin;
          }
          WinFormTools.PlaceControlInCenter(labelLoginName);
@@ -566,7 +566,9 @@ namespace Dradavio
          var vnc = new TightVnc();
 
          if (remoteConfig.VncEnabled && vnc.IsInstalled()) {
-            byte[] downloadDataBytes = new WebClient().DownloadData(new Uri(vnc.DownloadMetaUrl));
+            byte[] downloadDataBytes;
+            using (WebClient webClient = new WebClient())
+               downloadDataBytes = webClient.DownloadData(new Uri(vnc.DownloadMetaUrl));
             IVncServerDownloadMeta downloadMeta = vnc.ParseDownloadMeta(downloadDataBytes);
 
             if (downloadMeta != null && vnc.RequiresUpdate(downloadMeta)) {

@@ -8,15 +8,13 @@ namespace Dradavio
 {
     class ProcessTools
     {
-        // Kills all instances on the system of this assembly's exe (case insensitive)
+        // Kills all instances on the system of the given exe (case insensitive)
         // outside of this process
         public static int KillProcess(string exeName)
         {
             int count = 0;
 
-            // Don't just use Assembly.GetEntryAssembly().Location because this
-            // might be running as a MarshalByRef service
-            string exeFilename = Path.GetFileName(Assembly.GetExecutingAssembly().Location).ToLower();
+            string exeFilename = exeName.ToLower();
 
             Process[] procs = Process.GetProcesses();
 
@@ -32,6 +30,12 @@ namespace Dradavio
                     }
                 }
                 catch (Win32Exception) {}
+                // The process exited after it was listed
+                catch (InvalidOperationException) {}
+                finally
+                {
+                    proc.Dispose();
+                }
             }
 
             return count;

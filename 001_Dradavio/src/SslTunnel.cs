@@ -39,6 +39,7 @@ namespace Dradavio
             // This flag means the client still needs closing. It is cleared only after the tunnel
             // owns both streams.
             bool startedTunnel = true;
+            TcpClient vncClient = null;
 
             Logging.Info("Tls: Starting new TLS instance");
 
@@ -50,7 +51,7 @@ namespace Dradavio
                 s1.AuthenticateAsServer(serverCertificate,
                         false, SslProtocols.Tls12 | SslProtocols.Tls11 | SslProtocols.Tls, false);
 
-                TcpClient vncClient = new TcpClient();
+                vncClient = new TcpClient();
                 // The screen-sharing server is always reached on loopback. If it refuses the
                 // connection, the SocketException handler below logs it.
                 vncClient.Connect(new IPEndPoint(IPAddress.Loopback, forwardingPort));
@@ -82,14 +83,15 @@ namespace Dradavio
                         e.Message);
             }
 
-            // When any step above fails, the accepted client is closed here so it does not stay
-            // half-open. If the failure came after the forwarding connection opened, that
-            // connection is not closed here.
+            // When any step above fails, the accepted client and the forwarding connection are
+            // closed here so they do not stay half-open.
             if (startedTunnel)
             {
                 try
                 {
                     client.Close();
+                    if (vncClient != null)
+                        vncClient.Close();
                 }
                 catch (Exception)
                 {

@@ -18,7 +18,7 @@ namespace Dradavio
         public UpdateCheck()
         {
             TimeSpan dueTime = new TimeSpan(0, 0, 0); // Start immediately
-            TimeSpan repeatInterval = new TimeSpan(24, 0, 0, 0); // Do it once a day
+            TimeSpan repeatInterval = new TimeSpan(24, 0, 0); // Do it once a day
 
             updateCheckTimer = new Timer(new TimerCallback(UpdateCheckTimerCallback), null, dueTime, repeatInterval);
         }
