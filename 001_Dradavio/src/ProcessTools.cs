@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.ComponentModel;
-using System.Reflection;
-using System.IO;
 
 namespace Dradavio
 {
