@@ -119,7 +119,7 @@ namespace Dradavio
 			}).Start();
 		}
 		
-		private void button1_Click(object sender, EventArgs e) { Close(); }
+		private void buttonOkay_Click(object sender, EventArgs e) { Close(); }
 
 		protected override void Dispose(bool disposing)
 		{
@@ -242,7 +242,7 @@ namespace Dradavio
 			this.buttonOkay.TabIndex = 8;
 			this.buttonOkay.Text = "OK";
 			this.buttonOkay.UseVisualStyleBackColor = true;
-			this.buttonOkay.Click += new EventHandler(this.button1_Click);
+			this.buttonOkay.Click += new EventHandler(this.buttonOkay_Click);
 			// 
 			// InfoBox
 			// 

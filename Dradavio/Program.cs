@@ -23,11 +23,11 @@ namespace Dradavio
         {
             try
             {
-                Form mainForm = new MainView(noService, oobe, launchedFromAutorun);
+                MainView mainForm = new MainView(noService, oobe, launchedFromAutorun);
 
                 // When ShouldRunThisInstance returns false, the form is never shown and Main
                 // returns, so the process exits.
-                if ( ((MainView) (mainForm)).ShouldRunThisInstance() )
+                if (mainForm.ShouldRunThisInstance())
                 {
                     Application.Run(mainForm);
                 }
