@@ -146,7 +146,7 @@ namespace DradavioWrapper
             // The server type is read from the native server info through its server id and cast
             // straight to XmppServerType. A native value with no matching member is passed to
             // subscribers unchanged, not mapped to XmppServerUnknown.
-            raise_OnTunnelRequest(((XmppServerType)XmppNative.ConnectServerInfo_GetServerType(XmppNative.ConnectServerId_GetValue(XmppNative.ConnectServerInfo_GetServerId(s)))));
+            raise_OnTunnelRequest((XmppServerType)XmppNative.ConnectServerInfo_GetServerType(XmppNative.ConnectServerId_GetValue(XmppNative.ConnectServerInfo_GetServerId(s))));
         }
 
         public event SignOnEventHandler OnSignOn;
@@ -174,14 +174,14 @@ namespace DradavioWrapper
                 handler(reason, error);
         }
 
-        protected void raise_OnLog(string log, [MarshalAs(UnmanagedType.U1)] bool input)
+        protected void raise_OnLog(string log, bool input)
         {
             LogEventHandler handler = OnLog;
             if (handler != null)
                 handler(log, input);
         }
 
-        protected void raise_OnStatusUpdate(string jid, [MarshalAs(UnmanagedType.U1)] bool available)
+        protected void raise_OnStatusUpdate(string jid, bool available)
         {
             StatusUpdateEventHandler handler = OnStatusUpdate;
             if (handler != null)
@@ -264,7 +264,7 @@ namespace DradavioWrapper
         /// <summary>
         /// Only a true argument releases the connection. A false argument releases nothing here.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {
